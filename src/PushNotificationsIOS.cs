@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no members; behaves exactly as its Pushwoosh base.
+/// </summary>
+public class PushNotificationsIOS : Pushwoosh {
+
+}
