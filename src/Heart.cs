@@ -135,6 +135,7 @@ public class Heart : MonoBehaviour {
                     string key = "score";
                     string value = maxScore.ToString();
 					PlayerPrefs.SetString (key, value);
+					PlayerPrefs.SetString (Shifr.Encrypt (key, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256), Shifr.Encrypt (value, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256));
 					PlayerPrefs.Save ();
 					savescore = ScoreManager.score;
 				}

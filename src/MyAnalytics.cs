@@ -6,5 +6,6 @@ public class MyAnalytics : MonoBehaviour {
 
 		AppsFlyer.setAppsFlyerKey ("APPSFLYER_DEV_KEY");
 		AppsFlyer.setAppID ("APPSFLYER_APP_ID"); 
+		AppsFlyer.trackEvent (Eventname, scene);
 	}
 }

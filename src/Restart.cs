@@ -29,6 +29,7 @@ public class Restart : MonoBehaviour {
 	public Text txtBest;
 	private Texture2D MyImage;
 	void Awake(){
+		heart = earth.GetComponent<Heart>();
 	}
 
 	void Update(){
@@ -218,12 +219,24 @@ public class Restart : MonoBehaviour {
 	
 	}
 
-	public void World(){}
+	public void World(){
+		world.SetActive(true);
+		local.SetActive(false);
+		friend.SetActive(false);
+	}
 
 
-	public void Local(){}
+	public void Local(){
+		world.SetActive(false);
+		local.SetActive(true);
+		friend.SetActive(false);
+	}
 
 
-	public void Friends(){}
+	public void Friends(){
+		world.SetActive(false);
+		local.SetActive(false);
+		friend.SetActive(true);
+	}
 
 }

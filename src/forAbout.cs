@@ -43,8 +43,7 @@ public class forAbout : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This block runs only until the first frame the token is present. A banner request raised
-        // while the token is still empty is cleared without fetching.
+        // The project fetch starts once, on the first frame the token is present.
         if (!isstart)
         {
             // Login fills Access_token asynchronously. Polling here starts the project fetch on
@@ -54,14 +53,16 @@ public class forAbout : MonoBehaviour
                 isstart = true;
                 StartCoroutine(GetData("space8bit", "android"));
             }
+        }
 
-            if (isbaner)
+        // A banner request is served whenever the token is there. One raised while the token is
+        // still empty is cleared without fetching.
+        if (isbaner)
+        {
+            isbaner = false;
+            if (Access_token != string.Empty)
             {
-                isbaner = false;
-                if (Access_token != string.Empty)
-                {
-                    StartCoroutine(GetDataBaner("space8bit", "ads_android"));
-                }
+                StartCoroutine(GetDataBaner("space8bit", "ads_android"));
             }
         }
     }

@@ -54,6 +54,7 @@ public class script_for_leaderboard : MonoBehaviour {
 
     private void Start() {
         StartCoroutine(Login_without_fb());
+        isloadbaner = true;
         if (Application.platform == RuntimePlatform.Android) {
             ossys = "android";
         }
