@@ -1,5 +1,5 @@
 // The host's part that Unity would do: starts the stand-in server and points WWW at it, registers
-// the scene builders, loads Splash and runs frames and input as the commands say.
+// the scene builders, loads Splash with its first frame and runs frames and input as the commands say.
 using System;
 using System.Globalization;
 using System.IO;
@@ -15,6 +15,7 @@ public static class Host
         Environment.SetEnvironmentVariable("WWW_SERVER", StandInServer.Start().Address);
         Scenes.Register();
         Engine.Load("Splash");
+        Engine.Frame();
     }
 
     /// <summary>Runs the commands, one a line, until the input ends or the game quits.</summary>

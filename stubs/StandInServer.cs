@@ -79,7 +79,7 @@ public class StandInServer
             {
                 JsonNode upload = JsonNode.Parse(body);
                 Scores[(string)upload["fb_id"]] = upload["data_scores"];
-                answer = Json(new JsonObject { ["result"] = "kept " + upload["data_scores"].AsArray().Count + " scores of " + upload["game_name"] + " for " + upload["fb_id"] + ": " + upload["data_scores"].ToJsonString() });
+                answer = Json(new JsonObject { ["result"] = new JsonObject { ["game_name"] = upload["game_name"].DeepClone(), ["fb_id"] = upload["fb_id"].DeepClone(), ["kept"] = upload["data_scores"].DeepClone() } });
             }
             else
             {

@@ -44,4 +44,22 @@ public abstract class Play
     protected static void InGame() => Do("wait 3", "scene Game");
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    protected static GameObject Any(string name) => Engine.Objects.First(g => g.name == name);
+
+    /// <summary>Has the enemy manager send only the named enemy down the named lane.</summary>
+    protected static void Lanes(string enemy, string lane)
+    {
+        spawn s = GameObject.FindGameObjectWithTag("Enemy").GetComponent<spawn>();
+        s.enemy = new[] { Any(enemy) };
+        s.spawnPoint = new[] { Any(lane).transform };
+    }
+
+    /// <summary>Enemies down the Earth's lane, unshot, until its five health are gone.</summary>
+    protected static void GameOver()
+    {
+        Lanes("Enemy", "Lane");
+        Do("wait 15");
+        Assert.True(Heart.isgameover);
+    }
 }
