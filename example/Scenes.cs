@@ -57,18 +57,18 @@ public static class Scenes
         GameObject shot = Make("Shot", prefabs, typeof(BoxCollider2D), typeof(Rigidbody2D));
         shot.tag = "Bullet";
         shot.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
-        shot.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 20);
+        shot.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -20);
 
-        // The Earth sits at the bottom; enemies fly down two lanes, one onto the Earth and the gun's
-        // line of fire, one past them into the bounds trigger below.
+        // The Earth sits at the top, where Restart puts it back; enemies fly up two lanes, one onto
+        // the Earth and through the gun's line of fire, one past them into the bounds trigger above.
         Heart heart = Add<Heart>("Earth", null, typeof(BoxCollider2D));
         GameObject earth = heart.gameObject;
-        earth.transform.position = new Vector3(0, -5, 0);
+        earth.transform.position = new Vector3(0, 6.27f, 0);
         earth.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
         BoxCollider2D bounds = Add<BoxCollider2D>("Bounds", null);
         bounds.isTrigger = true;
         bounds.size = new Vector2(40, 2);
-        bounds.transform.position = new Vector3(0, -12, 0);
+        bounds.transform.position = new Vector3(0, 13.27f, 0);
 
         GameObject manager = Make("EnemyManager", prefabs, typeof(spawn));
         manager.tag = "Enemy";
@@ -86,14 +86,14 @@ public static class Scenes
         spawner.spawnPoint = new[] { 0f, 3f }.Select(x =>
         {
             Transform t = Make(x == 0 ? "Lane" : "SideLane", manager).transform;
-            t.position = new Vector3(x, 10, 0);
-            t.rotation = Quaternion.Euler(0, 0, -90);
+            t.position = new Vector3(x, -8.73f, 0);
+            t.rotation = Quaternion.Euler(0, 0, 90);
             return t;
         }).ToArray();
         UnityEngine.Object.Instantiate(manager).name = "EnemyManager";
 
         Fire gun = Add<Fire>("Gun", null, typeof(AudioSource));
-        gun.transform.position = new Vector3(0, -3.5f, 0);
+        gun.transform.position = new Vector3(0, 4.77f, 0);
         gun.shoot = shot;
         gun.bah = new AudioClip { name = "shot" };
         GameObject live = Make("Live", null, typeof(Live));
@@ -125,7 +125,7 @@ public static class Scenes
         heart.earth = earth;
         heart.w = window;
         heart.boom = Make("BoomTarget", null).transform;
-        heart.boom.position = new Vector3(0, -8, 0);
+        heart.boom.position = new Vector3(0, 9.27f, 0);
         heart.BoomEarth = boomEarth;
         heart.live = live;
         heart.gameover = sound;

@@ -40,8 +40,8 @@ public abstract class Play
         foreach (string c in commands) Host.Execute(c);
     }
 
-    /// <summary>Past the splash and the loader, into a new game.</summary>
-    protected static void InGame() => Do("wait 3", "scene Game");
+    /// <summary>Past the splash and the loader, into a new game that has started.</summary>
+    protected static void InGame() => Do("wait 3", "scene Game", "wait 0.1");
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 

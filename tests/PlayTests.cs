@@ -12,7 +12,7 @@ public class PlayTests : Play
         Do("wait 1.6");
         GameObject enemy = Engine.Objects.Single(g => g.name == "Enemy(Clone)" || g.name == "Bonus(Clone)");
         Assert.Contains(enemy.transform.position.x, new[] { 0f, 3f });
-        Assert.InRange(enemy.transform.position.y, 9.5f, 10f);
+        Assert.InRange(enemy.transform.position.y, -8.73f, -8.2f);
         Assert.Equal(-8, enemy.transform.position.z);
         Do("wait 18.3");
         Assert.Equal(2f, MoveMonster.speed);
@@ -30,7 +30,7 @@ public class PlayTests : Play
         Do("tap 100");
         GameObject shot = GameObject.FindGameObjectWithTag("Bullet");
         Assert.Equal(0, shot.transform.position.x);
-        Assert.True(shot.transform.position.y > -3.5f);
+        Assert.True(shot.transform.position.y < 4.77f);
         Assert.Contains("Sound shot from Gun", Log);
         Do("press load PressSound", "press Window resart", "wait 0.1", "tap 0");
         Assert.Single(Log.Split('\n'), l => l.StartsWith("Sound shot"));
