@@ -65,6 +65,7 @@ public class GameOverTests : Play
         Assert.Equal(5, Find<Heart>("Earth").curHealth);
         Assert.NotNull(GameObject.FindGameObjectWithTag("Enemy"));
         Assert.False(Heart.isgameover);
+        Assert.DoesNotContain("Exception", Log);
     }
 
     [Fact]
