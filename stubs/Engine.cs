@@ -316,8 +316,12 @@ namespace UnityEngine
 
         internal static void Awaken(GameObject root)
         {
-            if (loading) return;
-            foreach (GameObject g in Tree(root))
+            if (!loading) Wake(Tree(root));
+        }
+
+        static void Wake(List<GameObject> objects)
+        {
+            foreach (GameObject g in objects)
                 if (g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Enable(c);
         }
 
@@ -349,8 +353,7 @@ namespace UnityEngine
             int first = objects.Count;
             loading = true;
             try { build(); } finally { loading = false; }
-            foreach (GameObject g in objects.Skip(first).ToArray())
-                if (g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Enable(c);
+            Wake(objects.Skip(first).ToList());
         }
 
         /// <summary>Copies an object with its children and components; references that point into the

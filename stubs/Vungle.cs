@@ -3,10 +3,7 @@
 using System;
 using UnityEngine;
 
-public class AdFinishedEventArgs
-{
-    public bool IsCompletedView;
-}
+public class AdFinishedEventArgs { }
 
 public static class Vungle
 {
@@ -32,6 +29,6 @@ public static class Vungle
         onLogEvent?.Invoke("ad played");
         Debug.Log("Vungle: video shown");
         onAdStartedEvent?.Invoke();
-        onAdFinishedEvent?.Invoke(new AdFinishedEventArgs { IsCompletedView = true });
+        onAdFinishedEvent?.Invoke(new AdFinishedEventArgs());
     }
 }
