@@ -47,8 +47,8 @@ public class NetworkTests : Play
         Assert.Equal(new[] { 64, 64, 64 }, Shown("Banner(Clone)").Select(b => b.texture.width));
         Assert.Null(GameObject.Find("Icon"));
         Assert.Equal("Comet", script_for_leaderboard.appname[1]);
-        Do("swipe 300 100", "swipe 300 100", "swipe 300 100", "press About PressDownload");
-        Assert.Contains("OpenURL http://store.example/apps/orbit", Log);
+        Do("swipe 300 100", "swipe 300 100", "swipe 300 100", "press About PressDownload", "press About PressBackground");
+        Assert.Equal(2, Log.Split('\n').Count(l => l == "OpenURL http://store.example/apps/orbit"));
         Do("press About PressBack");
         Assert.Null(GameObject.Find("About"));
     }
