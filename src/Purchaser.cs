@@ -25,6 +25,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
 	static string kProductIDNonConsumable = "nonconsumable";	
 
+	// The store answers asynchronously, so set-up starts here, before the first buy or restore.
+	void Start ()
+	{
+		StartInitialize();
+	}
+
 	private void StartInitialize() 
 	{ 
 		if (m_StoreController == null) { 

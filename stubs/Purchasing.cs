@@ -1,5 +1,5 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing), not a store: initialising always succeeds, and
-// the store answers unpaid: a purchase fails (OnPurchaseFailed) unless a test's own call to
+// Stand-in for Unity IAP (UnityEngine.Purchasing), not a store: initialising always succeeds, a
+// frame later (the real store answers asynchronously too), and the store answers unpaid: a purchase fails (OnPurchaseFailed) unless a test's own call to
 // UnityPurchasing.ApproveNextPurchase approves it, and only then is ProcessPurchase called.
 using System;
 using System.Collections;
@@ -99,7 +99,12 @@ namespace UnityEngine.Purchasing
         {
             Debug.Log("Store: initialised with " + builder.products.all.Count + " products");
             var store = new Store { listener = listener, products = builder.products };
-            listener.OnInitialized(store, store);
+            ((MonoBehaviour)listener).StartCoroutine(Answer());
+            IEnumerator Answer()
+            {
+                yield return null;
+                listener.OnInitialized(store, store);
+            }
         }
 
         class Store : IStoreController, IExtensionProvider, IAppleExtensions
