@@ -86,12 +86,12 @@ public class forAbout : MonoBehaviour
         {
             yield return idurlAll;
         }
-        if (idurlAll.isDone || string.IsNullOrEmpty(idurlAll.error) == true)
+        if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error) == true)
         {
             string result = idurlAll.text;
 
             var search = JSON.Parse(idurlAll.text);
-            Access_token = search["token"].ToString();
+            Access_token = (string)search["token"];
 
         }
     }
@@ -113,7 +113,7 @@ public class forAbout : MonoBehaviour
         Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty);
 
         if (!idurlAll.isDone) { yield return idurlAll; }
-        if ((idurlAll.isDone) || string.IsNullOrEmpty(idurlAll.error) == true)
+        if ((idurlAll.isDone) && string.IsNullOrEmpty(idurlAll.error) == true)
         {
             Debug.Log(idurlAll.text);
             var N = JSON.Parse(idurlAll.text);
@@ -242,7 +242,7 @@ public class forAbout : MonoBehaviour
         Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty);
 
         if (!idurlAll.isDone) { yield return idurlAll; }
-        if ((idurlAll.isDone) || string.IsNullOrEmpty(idurlAll.error) == true)
+        if ((idurlAll.isDone) && string.IsNullOrEmpty(idurlAll.error) == true)
         {
             Debug.Log(idurlAll.text);
             var N = JSON.Parse(idurlAll.text);

@@ -188,7 +188,7 @@ public class script_for_leaderboard : MonoBehaviour {
             var N = JSON.Parse(idurlAll.text);
 
 
-            Access_token = N["token"].ToString();
+            Access_token = (string)N["token"];
             Debug.Log("login_succsesfulfb");
 
         
@@ -215,7 +215,7 @@ public class script_for_leaderboard : MonoBehaviour {
             var N = JSON.Parse(idurlAll.text);
 
 
-            Access_token = N["token"].ToString();
+            Access_token = (string)N["token"];
             Debug.Log("login_succsesfulfb");
             StartCoroutine(InsertData("space8bit",scriptFB.MyUser,scriptFB.fbname + " " + scriptFB.fbfirstname,24));
         }

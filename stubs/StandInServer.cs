@@ -46,8 +46,7 @@ public class StandInServer
         string body = new StreamReader(request.InputStream).ReadToEnd();
         var form = body.Split('&').Select(p => p.Split('=')).Where(p => p.Length == 2)
             .ToDictionary(p => WebUtility.UrlDecode(p[0]), p => WebUtility.UrlDecode(p[1]));
-        // The game sends the token as it parsed it, with its JSON quotes.
-        string token = (request.Headers["Authorization"] ?? "").Replace("Token ", "").Trim('"');
+        string token = (request.Headers["Authorization"] ?? "").Replace("Token ", "");
         string path = request.Url.AbsolutePath;
         int status = 200;
         byte[] answer;
