@@ -67,8 +67,9 @@ public class About : MonoBehaviour
 	
 	// Update is called once per frame
 void Update () {
-	// Rebuilds the carousel whenever the local banner count differs from the shared one. The local
-	// count only grows when a banner clone is created.
+	// Clones the newly loaded icons and banners whenever the local banner count differs from the
+	// shared one. number and number1 are the next icon and banner to clone; the local count only
+	// grows when a banner clone is created.
 	if (countbaner != script_for_leaderboard.countbaner1 && script_for_leaderboard.countbaner != 0) {
 			Debug.Log (script_for_leaderboard.countbaner);
 			for(int i = 0; i < script_for_leaderboard.countbaner; i++) {
@@ -82,8 +83,8 @@ void Update () {
 					// Parenting keeps the world scale, so local scale is forced back to 1.
 					tmp.localScale = new Vector3 (1, 1, 1);
 					tmp.gameObject.SetActive (true);
-					tmp.GetComponent<RawImage> ().texture = script_for_leaderboard.tex [i];
-					img [i] = tmp;
+					tmp.GetComponent<RawImage> ().texture = script_for_leaderboard.tex [number];
+					img [number] = tmp;
 					number++;
 				}
 				if (script_for_leaderboard.texImage [number1] != null) {
@@ -93,7 +94,7 @@ void Update () {
 					tmp1.gameObject.SetActive (true);
 					tmp1.GetComponent<RectTransform> ().position = new Vector3 (tmp1.GetComponent<RectTransform> ().position.x, 
 					tmp1.GetComponent<RectTransform> ().position.y, element.GetComponent<RectTransform> ().position.z);
-					tmp1.GetComponent<RawImage> ().texture = script_for_leaderboard.texImage [i];
+					tmp1.GetComponent<RawImage> ().texture = script_for_leaderboard.texImage [number1];
 					number1++;
 					countbaner++;
 				}

@@ -101,12 +101,13 @@ public class script_for_leaderboard : MonoBehaviour {
             textpath[i] = textpath[i].Replace("{", string.Empty);
             textpath[i] = textpath[i].Replace("]", string.Empty);
             textpath[i] = textpath[i].Replace("}", string.Empty);
-            textpath[i] = textpath[i].Replace("name", string.Empty);
-            textpath[i] = textpath[i].Replace("slug", string.Empty);
-            textpath[i] = textpath[i].Replace("icon", string.Empty);
-            textpath[i] = textpath[i].Replace("link", string.Empty);
-            textpath[i] = textpath[i].Replace("image_v", string.Empty);
-            textpath[i] = textpath[i].Replace("image", string.Empty);
+            // Field names are removed only where they stand between separators, so values keep them.
+            textpath[i] = ("$" + textpath[i]).Replace("$name$", "$$");
+            textpath[i] = textpath[i].Replace("$slug$", "$$");
+            textpath[i] = textpath[i].Replace("$icon$", "$$");
+            textpath[i] = textpath[i].Replace("$link$", "$$");
+            textpath[i] = textpath[i].Replace("$image_v$", "$$");
+            textpath[i] = textpath[i].Replace("$image$", "$$");
             textpath[i] = textpath[i].Replace("$$", "$");
             MySplit(i, textpath[i]);
             i++;

@@ -42,11 +42,21 @@ public class NetworkTests : Play
     public void TheAboutPanelFillsFromTheLinkList()
     {
         InGame();
+        Assert.Equal(("Comet", "http://adv.gamestats.example/pic/icon/comet.png", "http://adv.gamestats.example/pic/image_v/comet.png"),
+            (script_for_leaderboard.appname[1], script_for_leaderboard.appicon[1], script_for_leaderboard.apppicture[1]));
+        // Pictures that arrive over several frames are each shown once, in order.
+        Texture2D[] icons = script_for_leaderboard.tex[..3], pictures = script_for_leaderboard.texImage[..3];
+        script_for_leaderboard.countbaner1 = 1;
+        script_for_leaderboard.tex[1] = script_for_leaderboard.tex[2] = script_for_leaderboard.texImage[1] = script_for_leaderboard.texImage[2] = null;
         Do("press Window OtherGame", "wait 0.1");
-        Assert.Equal(3, Shown("Icon(Clone)").Length);
-        Assert.Equal(new[] { 64, 64, 64 }, Shown("Banner(Clone)").Select(b => b.texture.width));
+        Assert.Single(Shown("Icon(Clone)"));
+        icons.CopyTo(script_for_leaderboard.tex, 0);
+        pictures.CopyTo(script_for_leaderboard.texImage, 0);
+        Do("wait 0.1");
+        Assert.Equal<Texture>(icons, Shown("Icon(Clone)").Select(i => i.texture));
+        Assert.Equal<Texture>(pictures, Shown("Banner(Clone)").Select(b => b.texture));
+        Assert.Equal(new[] { 64, 64, 64 }, pictures.Select(b => b.width));
         Assert.Null(GameObject.Find("Icon"));
-        Assert.Equal("Comet", script_for_leaderboard.appname[1]);
         Do("swipe 300 100", "swipe 300 100", "swipe 300 100", "press About PressDownload", "press About PressBackground");
         Assert.Equal(2, Log.Split('\n').Count(l => l == "OpenURL http://store.example/apps/orbit"));
         Do("press About PressBack");
