@@ -23,14 +23,19 @@ public class spawn : MonoBehaviour {
 
     void Update()
     {
-        if (MoveMonster.speed == 3f)
+        // InvokeRepeating keeps the interval it was given, so a new one is scheduled anew.
+        if (MoveMonster.speed == 3f && spawnTime != 0.5f)
         {
             spawnTime = 0.5f;
+            CancelInvoke ("Spawn");
+            InvokeRepeating ("Spawn", spawnTime, spawnTime);
         }
 
-        if (MoveMonster.speed == 4f)
+        if (MoveMonster.speed == 4f && spawnTime != 0.1f)
         {
             spawnTime = 0.1f;
+            CancelInvoke ("Spawn");
+            InvokeRepeating ("Spawn", spawnTime, spawnTime);
         }
     }
 }

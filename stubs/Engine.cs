@@ -136,6 +136,7 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invoke { owner = this, method = methodName, at = Engine.frame + Engine.Frames(time), rate = Math.Max(1, Engine.Frames(repeatRate)) });
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 
         // Calls one of the script's messages (Awake, Update, OnCollisionEnter2D, ...) if it has it.
         // As in Unity, an exception is logged and the frame goes on.

@@ -21,6 +21,11 @@ public class PlayTests : Play
         MoveMonster.speed = 7;
         Do("wait 0.1");
         Assert.Equal(5f, MoveMonster.speed);
+        // At speed 3 an enemy comes every 0.5 s.
+        MoveMonster.speed = 3;
+        GameObject[] old = Engine.Objects.ToArray();
+        Do("wait 1.1");
+        Assert.Equal(2, Engine.Objects.Except(old).Count(g => g.name == "Enemy(Clone)" || g.name == "Bonus(Clone)"));
     }
 
     [Fact]
