@@ -137,7 +137,7 @@ public class Heart : MonoBehaviour {
 					PlayerPrefs.SetString (key, value);
 					PlayerPrefs.SetString (Shifr.Encrypt (key, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256), Shifr.Encrypt (value, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256));
 					PlayerPrefs.Save ();
-					savescore = ScoreManager.score;
+					savescore = maxScore;
 				}
 
 				Debug.Log ((ScoreManager.score + " score " + savescore + " sciresave " ));
@@ -145,7 +145,10 @@ public class Heart : MonoBehaviour {
 
 				if (scriptFB.MyUser != string.Empty) {
 					LoadResultServer ();
-					Music.SetActive(false);
+					// Find misses the music while the player has switched it off.
+					if (Music != null) {
+						Music.SetActive(false);
+					}
 				}
 			}
 

@@ -159,6 +159,7 @@ public class Restart : MonoBehaviour {
 	IEnumerator SaveAndShare(){
 		yield return new WaitForEndOfFrame ();
 		byte[] bytes = MyImage.EncodeToPNG();
+		Destroy(MyImage);
 		string path = Application.persistentDataPath + "/MyShareImage.png";
 		File.WriteAllBytes(path, bytes);
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");

@@ -78,6 +78,9 @@ public class NetworkTests : Play
         Do("wait 0.1");
         Assert.Equal(5, (int)StandInServer.Running.Scores["1001"][0]["score"]);
         Assert.Null(GameObject.Find("Music(Clone)"));
+        Do("press Window resart", "wait 0.1", "press Exit PressMusic");
+        GameOver();
+        Assert.DoesNotContain("NullReferenceException", Log);
     }
 
     [Fact]
