@@ -80,7 +80,7 @@ void Update () {
 				} else {
 					// The upper limit is the number of pairs built so far, so a swipe cannot move
 					// past an entry that does not exist yet.
-					if (pos1 > pos2 + 5 && poscount != count - 1) {
+					if (pos1 > pos2 + 5 && poscount < count - 1) {
 						poscount++;
 						finishpos = new Vector3 (finishpos.x - 330, panel.GetComponent<RectTransform> ().anchoredPosition.y, 2);
 						finishpos1 = new Vector3 (finishpos1.x - 45, panelicon.GetComponent<RectTransform> ().anchoredPosition.y, 2);

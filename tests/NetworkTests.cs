@@ -36,6 +36,13 @@ public class NetworkTests : Play
         Assert.Contains("Press_baner http://store.example/apps/comet", AppsFlyer.Events);
         Do("press Games PressBack", "wait 0.1");
         Assert.Null(GameObject.Find("Games"));
+        // A swipe before any pair is built keeps the first entry selected.
+        Texture2D first = forAbout.icon_tex[0];
+        forAbout.icon_tex[0] = null;
+        Do("scene Games", "swipe 300 100");
+        forAbout.icon_tex[0] = first;
+        Do("wait 0.1");
+        Assert.Equal(1.2f, Shown("Icon(Clone)")[0].transform.localScale.x);
     }
 
     [Fact]
