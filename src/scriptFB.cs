@@ -231,9 +231,9 @@ public class scriptFB : MonoBehaviour {
 			return;
         }
 
-		// Indexing ResultDictionary throws when a field is absent, for example when email was not
-		// granted. The friends request and islogin are then skipped.
-		email = result.ResultDictionary["email"].ToString();
+		// The email is absent when it was not granted; the login goes on without it.
+		object mail;
+		email = result.ResultDictionary.TryGetValue("email", out mail) ? mail.ToString() : string.Empty;
 
 		fbfirstname = result.ResultDictionary["first_name"].ToString();
 		fbname = result.ResultDictionary["last_name"].ToString();

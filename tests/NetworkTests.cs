@@ -91,14 +91,15 @@ public class NetworkTests : Play
     }
 
     [Fact]
-    public void WithoutATokenOrAnEmailNothingReachesTheServer()
+    public void WithoutAnEmailTheLoginGoesOnAndWithoutATokenNothingReachesTheServer()
     {
         Do("wait 3.1");
         FB.User.Remove("email");
         Do("press load Login", "wait 0.1");
-        Assert.Contains("KeyNotFoundException", Log);
-        Assert.Equal("1001", scriptFB.MyUser);
-        Assert.Equal("", Leaderboard.friendIdstr);
+        Assert.Equal("1001,1002,1003,", Leaderboard.friendIdstr);
+        Assert.Contains("1001", StandInServer.Running.Scores.Keys);
+        StandInServer.Running.Scores.Clear();
+        script_for_leaderboard.resultinsert = "";
         script_for_leaderboard.Access_token = "";
         script_for_leaderboard.isinsert = true;
         Do("wait 0.1");
