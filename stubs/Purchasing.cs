@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), not a store: initialising always succeeds, a
-// frame later (the real store answers asynchronously too), and the store answers unpaid: a purchase fails (OnPurchaseFailed) unless a test's own call to
+// frame later (the real store answers asynchronously too), and the store answers unpaid: a
+// purchase fails (OnPurchaseFailed) unless a test's own call to
 // UnityPurchasing.ApproveNextPurchase approves it, and only then is ProcessPurchase called.
 using System;
 using System.Collections;
