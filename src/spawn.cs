@@ -5,9 +5,11 @@ public class spawn : MonoBehaviour {
 	public GameObject[] enemy;
 	public float spawnTime;
 	public Transform[] spawnPoint;
+	float interval; // the interval Spawn is scheduled with
 	
 	void Awake ()
 	{
+		interval = spawnTime;
 		InvokeRepeating ("Spawn", spawnTime, spawnTime);
 		//спавн вызывается циклически
 	}
@@ -23,17 +25,20 @@ public class spawn : MonoBehaviour {
 
     void Update()
     {
-        // InvokeRepeating keeps the interval it was given, so a new one is scheduled anew.
-        if (MoveMonster.speed == 3f && spawnTime != 0.5f)
+        if (MoveMonster.speed == 3f)
         {
             spawnTime = 0.5f;
-            CancelInvoke ("Spawn");
-            InvokeRepeating ("Spawn", spawnTime, spawnTime);
         }
 
-        if (MoveMonster.speed == 4f && spawnTime != 0.1f)
+        if (MoveMonster.speed == 4f)
         {
             spawnTime = 0.1f;
+        }
+
+        // InvokeRepeating keeps the interval it was given, so a new one is scheduled anew.
+        if (spawnTime != interval)
+        {
+            interval = spawnTime;
             CancelInvoke ("Spawn");
             InvokeRepeating ("Spawn", spawnTime, spawnTime);
         }
