@@ -78,8 +78,8 @@ void Update () {
 					tmp.SetParent (Panelicon);
 					// SetParent keeps the world position, so x and y stay and only z is reset to
 					// the template's depth.
-					tmp.GetComponent<RectTransform> ().position = new Vector3 (tmp.GetComponent<RectTransform> ().position.x, 
-					tmp.GetComponent<RectTransform> ().position.y, elementicon.GetComponent<RectTransform> ().position.z);
+					tmp.position = new Vector3 (tmp.position.x, 
+					tmp.position.y, elementicon.position.z);
 					// Parenting keeps the world scale, so local scale is forced back to 1.
 					tmp.localScale = new Vector3 (1, 1, 1);
 					tmp.gameObject.SetActive (true);
@@ -92,8 +92,8 @@ void Update () {
 					tmp1.SetParent (Panelbaner);
 					tmp1.localScale = new Vector3 (1, 1, 1);
 					tmp1.gameObject.SetActive (true);
-					tmp1.GetComponent<RectTransform> ().position = new Vector3 (tmp1.GetComponent<RectTransform> ().position.x, 
-					tmp1.GetComponent<RectTransform> ().position.y, element.GetComponent<RectTransform> ().position.z);
+					tmp1.position = new Vector3 (tmp1.position.x, 
+					tmp1.position.y, element.position.z);
 					tmp1.GetComponent<RawImage> ().texture = script_for_leaderboard.texImage [number1];
 					number1++;
 					countbaner++;
@@ -131,15 +131,15 @@ void Update () {
 				if (pos2 > pos1) {
 					if (pos2 > pos1 + 5 && poscount != 0) {
 						poscount--;
-						finishpos = new Vector3 (finishpos.x + 330, panel.GetComponent<RectTransform> ().anchoredPosition.y, 2);
-						finishpos1 = new Vector3 (finishpos1.x + 45, panelicon.GetComponent<RectTransform> ().anchoredPosition.y, 2);
+						finishpos = new Vector3 (finishpos.x + 330, panel.anchoredPosition.y, 2);
+						finishpos1 = new Vector3 (finishpos1.x + 45, panelicon.anchoredPosition.y, 2);
 
 					}
 				} else {
 					if (pos1 > pos2 + 5 && poscount != script_for_leaderboard.countbaner - 1) {
 						poscount++;
-						finishpos = new Vector3 (finishpos.x - 330, panel.GetComponent<RectTransform> ().anchoredPosition.y, 2);
-						finishpos1 = new Vector3 (finishpos1.x - 45, panelicon.GetComponent<RectTransform> ().anchoredPosition.y, 2);
+						finishpos = new Vector3 (finishpos.x - 330, panel.anchoredPosition.y, 2);
+						finishpos1 = new Vector3 (finishpos1.x - 45, panelicon.anchoredPosition.y, 2);
 
 					}
 				}
@@ -148,9 +148,9 @@ void Update () {
 
 		// Eases toward the target. At 60 fps, 15/60 closes 25% of the remaining gap each frame.
 		// Below 15 fps the factor passes 1 and the panel snaps.
-		panel.GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (panel.GetComponent<RectTransform> ().anchoredPosition,
+		panel.anchoredPosition = Vector3.Lerp (panel.anchoredPosition,
  finishpos, Time.deltaTime * 15);
-		panelicon.GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (panelicon.GetComponent<RectTransform> ().anchoredPosition,
+		panelicon.anchoredPosition = Vector3.Lerp (panelicon.anchoredPosition,
  finishpos1, Time.deltaTime * 15);
 
 		// An equal press and release counts as left.
@@ -167,9 +167,9 @@ void Update () {
 			for (int i = 0; i < script_for_leaderboard.countbaner; i++) {
 				if (img[i] != null) {
 					if (i == poscount) {
-					img [i].GetComponent<RectTransform> ().localScale = new Vector2 (1.2f, 1.2f);
+					img [i].localScale = new Vector2 (1.2f, 1.2f);
 					} else {
-						img [i].GetComponent<RectTransform> ().localScale = new Vector2 (1f, 1f);
+						img [i].localScale = new Vector2 (1f, 1f);
 					}
 				}
 			}

@@ -47,16 +47,16 @@ void Update () {
 			    && forAbout.baner_tex [number] != null) { 
 				RectTransform tmp = Instantiate (elementicon);
 				tmp.SetParent (Panelicon);
-				tmp.GetComponent<RectTransform> ().position = new Vector3 (tmp.GetComponent<RectTransform> ().position.x, 
-					tmp.GetComponent<RectTransform> ().position.y, elementicon.GetComponent<RectTransform> ().position.z);
+				tmp.position = new Vector3 (tmp.position.x, 
+					tmp.position.y, elementicon.position.z);
 				tmp.localScale = new Vector3 (1, 1, 1);
 				tmp.GetComponent<RawImage> ().texture = forAbout.icon_tex [number];
 				tmp.gameObject.SetActive (true);
 				img [number] = tmp;
 				RectTransform tmp1 = Instantiate (element);
 				tmp1.SetParent (Panelbaner);
-				tmp1.GetComponent<RectTransform> ().position = new Vector3 (tmp1.GetComponent<RectTransform> ().position.x, 
-					tmp1.GetComponent<RectTransform> ().position.y, element.GetComponent<RectTransform> ().position.z);
+				tmp1.position = new Vector3 (tmp1.position.x, 
+					tmp1.position.y, element.position.z);
 					tmp1.localScale = new Vector3 (1, 1, 1);
 					tmp1.GetComponent<RawImage> ().texture = forAbout.baner_tex [number];
 					tmp1.gameObject.SetActive (true);
@@ -73,8 +73,8 @@ void Update () {
 				if (pos2 > pos1) {
 					if (pos2 > pos1 + 5 && poscount != 0) {
 						poscount--;
-						finishpos = new Vector3 (finishpos.x + 330, panel.GetComponent<RectTransform> ().anchoredPosition.y, 2);
-						finishpos1 = new Vector3 (finishpos1.x + 45, panelicon.GetComponent<RectTransform> ().anchoredPosition.y, 2);
+						finishpos = new Vector3 (finishpos.x + 330, panel.anchoredPosition.y, 2);
+						finishpos1 = new Vector3 (finishpos1.x + 45, panelicon.anchoredPosition.y, 2);
 
 					}
 				} else {
@@ -82,8 +82,8 @@ void Update () {
 					// past an entry that does not exist yet.
 					if (pos1 > pos2 + 5 && poscount < count - 1) {
 						poscount++;
-						finishpos = new Vector3 (finishpos.x - 330, panel.GetComponent<RectTransform> ().anchoredPosition.y, 2);
-						finishpos1 = new Vector3 (finishpos1.x - 45, panelicon.GetComponent<RectTransform> ().anchoredPosition.y, 2);
+						finishpos = new Vector3 (finishpos.x - 330, panel.anchoredPosition.y, 2);
+						finishpos1 = new Vector3 (finishpos1.x - 45, panelicon.anchoredPosition.y, 2);
 
 					}
 				}
@@ -91,18 +91,18 @@ void Update () {
 		}
 
 		// Same easing as the banner carousel: about 25% of the gap per frame at 60 fps.
-		panel.GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (panel.GetComponent<RectTransform> ().anchoredPosition,
+		panel.anchoredPosition = Vector3.Lerp (panel.anchoredPosition,
  finishpos, Time.deltaTime * 15);
-		panelicon.GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (panelicon.GetComponent<RectTransform> ().anchoredPosition,
+		panelicon.anchoredPosition = Vector3.Lerp (panelicon.anchoredPosition,
  finishpos1, Time.deltaTime * 15);
  
 		if (count != 0) {
 			for (int i = 0; i < count; i++) {
 				if (img[i] != null) {
 					if (i == poscount) {
-					img [i].GetComponent<RectTransform> ().localScale = new Vector2 (1.2f, 1.2f);
+					img [i].localScale = new Vector2 (1.2f, 1.2f);
 					} else {
-						img [i].GetComponent<RectTransform> ().localScale = new Vector2 (1f, 1f);
+						img [i].localScale = new Vector2 (1f, 1f);
 					}
 				}
 			}

@@ -21,7 +21,7 @@ public class Fire : MonoBehaviour {
 	}
 
 	public void fire(){
-		GameObject shot = (GameObject)Instantiate (shoot) ;
+		GameObject shot = Instantiate (shoot) ;
 		shot.transform.position = transform.position;
 		if (audio != null) {
 			audio.PlayOneShot (bah);

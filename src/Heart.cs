@@ -128,7 +128,7 @@ public class Heart : MonoBehaviour {
                 maxScore = Math.Max(Math.Max(ScoreManager.score, savescore), script_for_leaderboard.userscorenumber);
 
 
-                Debug.Log((ScoreManager.score + " score " + savescore + " sciresave " ));
+                Debug.Log(ScoreManager.score + " score " + savescore + " sciresave ");
 
                 if (maxScore > savescore) {
                     
@@ -140,7 +140,7 @@ public class Heart : MonoBehaviour {
 					savescore = maxScore;
 				}
 
-				Debug.Log ((ScoreManager.score + " score " + savescore + " sciresave " ));
+				Debug.Log (ScoreManager.score + " score " + savescore + " sciresave ");
 				//отправляем результат на сервер если авторизован 
 
 				if (scriptFB.MyUser != string.Empty) {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,7 +65,7 @@ public class Immortality : MonoBehaviour {
 		}
 		// Every frame, the first N buttons are greyed out, where N is the saved charge count. N
 		// must stay within 0..5 to index the arrays.
-		int countnames = Convert.ToInt32(PlayerPrefs.GetInt ("immortal"));	
+		int countnames = PlayerPrefs.GetInt ("immortal");	
 		for (int i = 0;i<countnames;i++){
 			btn[i].gameObject.SetActive(false);
 			disbtn[i].gameObject.SetActive(true);

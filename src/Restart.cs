@@ -146,8 +146,7 @@ public class Restart : MonoBehaviour {
 
 	IEnumerator TakeScreenshot(){
 		yield return new WaitForEndOfFrame();
-		int height = System.Convert.ToInt32(Screen.height);
-		Texture2D tex = new Texture2D(Screen.width, height, TextureFormat.RGB24, false);
+		Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		tex.ReadPixels (new Rect(0, 0, Screen.width,  Screen.height), 0, 0);
 		tex.Apply ();
 		MyImage = tex;
