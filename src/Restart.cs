@@ -109,7 +109,6 @@ public class Restart : MonoBehaviour {
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), "Space8bit");
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Play Space8bit!\n http://link.example/share\n http://studio.example");
 		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
 		AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", Application.persistentDataPath + "/share.jpg");
 		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 		bool fileExist = fileObject.Call<bool>("exists");
@@ -169,7 +168,6 @@ public class Restart : MonoBehaviour {
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), string.Empty);
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Play Space8bit!\n http://link.example/share\n http://studio.example");
 		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
 		AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", path);
 		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 		bool fileExist = fileObject.Call<bool>("exists");

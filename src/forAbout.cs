@@ -88,8 +88,6 @@ public class forAbout : MonoBehaviour
         }
         if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error) == true)
         {
-            string result = idurlAll.text;
-
             var search = JSON.Parse(idurlAll.text);
             Access_token = (string)search["token"];
 
@@ -105,12 +103,8 @@ public class forAbout : MonoBehaviour
         Debug.Log("GetData");
         var headers = new Dictionary<string, string>();
         headers.Add("Authorization", "Token " + Access_token);
-        WWWForm form = new WWWForm();
-
-
-
-        WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty, null, headers);
-        Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty);
+        WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os, null, headers);
+        Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os);
 
         if (!idurlAll.isDone) { yield return idurlAll; }
         if ((idurlAll.isDone) && string.IsNullOrEmpty(idurlAll.error) == true)
@@ -234,12 +228,8 @@ public class forAbout : MonoBehaviour
         Debug.Log("GetDataBaner");
         var headers = new Dictionary<string, string>();
         headers.Add("Authorization", "Token " + Access_token);
-        WWWForm form = new WWWForm();
-
-
-
-        WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty, null, headers);
-        Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os + string.Empty);
+        WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os, null, headers);
+        Debug.Log("https://ads.adserver.example/api/v1/ads/projects/?game_name=" + game_name + "&oc=" + os);
 
         if (!idurlAll.isDone) { yield return idurlAll; }
         if ((idurlAll.isDone) && string.IsNullOrEmpty(idurlAll.error) == true)

@@ -146,7 +146,6 @@ public class forRate : MonoBehaviour {
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), "Space8bit");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Play Space8bit!\n http://link.example/space8bit\n http://games.example");
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
         AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", Application.persistentDataPath + "/share.jpg");
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
         bool fileExist = fileObject.Call<bool>("exists");
@@ -182,7 +181,6 @@ public class forRate : MonoBehaviour {
 	/// </summary>
 	private void MySplit(string result)
 	{
-		int i = 0;
 		int count = 1;
 		var cong =  result.Split (forsplit1);
 		foreach (var tableindex in cong) {
@@ -236,7 +234,6 @@ public class forRate : MonoBehaviour {
 	/// </summary>
 	private void SplitText()
     {
-		int i = 0;
 		var al =  Text.Split (forsplit);
 		foreach (var tableindex in al) {
 			textpath = tableindex;

@@ -116,7 +116,6 @@ public class script_for_leaderboard : MonoBehaviour {
 
     private void MySplit(int i,string result)
     {
-        int count = 0;
         int count1 = 1;
         string[] sizetext = result.Split(forsplit1);
         foreach (string name in sizetext)
@@ -183,8 +182,6 @@ public class script_for_leaderboard : MonoBehaviour {
         if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
         {
 
-            string tempres = idurlAll.text;
-
 
             var N = JSON.Parse(idurlAll.text);
 
@@ -209,8 +206,6 @@ public class script_for_leaderboard : MonoBehaviour {
 
         if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
         {
-
-            string tempres = idurlAll.text;
 
 
             var N = JSON.Parse(idurlAll.text);
@@ -262,8 +257,6 @@ public class script_for_leaderboard : MonoBehaviour {
         {
             
             Debug.Log(idurlAll.text);
-
-            string tempres = idurlAll.text;
 
         
             var N = JSON.Parse(idurlAll.text);
