@@ -65,8 +65,8 @@ public class Immortality : MonoBehaviour {
 		}
 		// Every frame, the first N buttons are greyed out, where N is the saved charge count. N
 		// must stay within 0..5 to index the arrays.
-		int countnames = PlayerPrefs.GetInt ("immortal");	
-		for (int i = 0;i<countnames;i++){
+		int charges = PlayerPrefs.GetInt ("immortal");	
+		for (int i = 0;i<charges;i++){
 			btn[i].gameObject.SetActive(false);
 			disbtn[i].gameObject.SetActive(true);
 		}

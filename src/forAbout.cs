@@ -140,10 +140,10 @@ public class forAbout : MonoBehaviour
     }
 
     /// <summary>
-    /// "name" is the result index. counticon counts finished downloads, which complete in any
+    /// index is the result's slot. counticon counts finished downloads, which complete in any
     /// order, so it says how many slots are filled, not which.
     /// </summary>
-    private IEnumerator LoadIcon(string id, int name)
+    private IEnumerator LoadIcon(string id, int index)
     {
 
         Debug.Log("LoadIcon");
@@ -160,7 +160,7 @@ public class forAbout : MonoBehaviour
         if ((www.isDone) || string.IsNullOrEmpty(www.error) == true)
         {
 
-            icon_tex[name] = www.texture;
+            icon_tex[index] = www.texture;
             counticon++;
 
 
@@ -169,7 +169,7 @@ public class forAbout : MonoBehaviour
 
     }
 
-    private IEnumerator LoadBaner(string id, int name)
+    private IEnumerator LoadBaner(string id, int index)
     {
         Debug.Log("LoadBaner");
         var headers = new Dictionary<string, string>();
@@ -186,7 +186,7 @@ public class forAbout : MonoBehaviour
         if ((www.isDone) || string.IsNullOrEmpty(www.error) == true)
         {
 
-            baner_tex[name] = www.texture;
+            baner_tex[index] = www.texture;
             countbaner++;
 
 

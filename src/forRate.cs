@@ -182,18 +182,18 @@ public class forRate : MonoBehaviour {
 	private void MySplit(string result)
 	{
 		int count = 1;
-		var cong =  result.Split (forsplit1);
-		foreach (var tableindex in cong) {
+		var fields =  result.Split (forsplit1);
+		foreach (var field in fields) {
 			
 			if (count == 2) {
 				
-				link = tableindex;
+				link = field;
 				
 			}
 			if (count == 3) {
 
 
-				pict = tableindex;
+				pict = field;
 				StartCoroutine (Pict(pict));
 				
 			}
@@ -234,9 +234,9 @@ public class forRate : MonoBehaviour {
 	/// </summary>
 	private void SplitText()
     {
-		var al =  Text.Split (forsplit);
-		foreach (var tableindex in al) {
-			textpath = tableindex;
+		var chunks =  Text.Split (forsplit);
+		foreach (var chunk in chunks) {
+			textpath = chunk;
 			// These two replacements must run before quotes and commas are stripped, or the
 			// separators between fields are lost.
 			textpath = textpath.Replace("\":\"", "$");

@@ -88,11 +88,11 @@ public class script_for_leaderboard : MonoBehaviour {
     private void SplitText()
     {
         int i = 0;
-        string[] sizetext = Text.Split(forsplit);
-        foreach (string name in sizetext)
+        string[] chunks = Text.Split(forsplit);
+        foreach (string chunk in chunks)
         {
 
-            textpath[i] = name;
+            textpath[i] = chunk;
             textpath[i] = textpath[i].Replace("\":\"", "$");
             textpath[i] = textpath[i].Replace("\",\"", "$");
             textpath[i] = textpath[i].Replace("\"", string.Empty);
@@ -116,34 +116,34 @@ public class script_for_leaderboard : MonoBehaviour {
 
     private void MySplit(int i,string result)
     {
-        int count1 = 1;
-        string[] sizetext = result.Split(forsplit1);
-        foreach (string name in sizetext)
+        int position = 1;
+        string[] fields = result.Split(forsplit1);
+        foreach (string field in fields)
         {
-            if (count1 == 2)
+            if (position == 2)
             {
-                appname[i] = name;
+                appname[i] = field;
             }
 
-            if (count1 == 4)
+            if (position == 4)
             {
-                appicon[i] = name;
+                appicon[i] = field;
                 StartCoroutine(Pict(appicon[i], i));
             }
 
-            if (count1 == 6)
+            if (position == 6)
             {
-                apppicture[i] = name;
+                apppicture[i] = field;
                 StartCoroutine(PictBig(apppicture[i], i));
                 countbaner++;
             }
 
-            if (count1 == 7)
+            if (position == 7)
             {
-                applink[i] = name;
-                count1 = 0;
+                applink[i] = field;
+                position = 0;
             }
-            count1++;
+            position++;
         }
     }
 
@@ -193,14 +193,14 @@ public class script_for_leaderboard : MonoBehaviour {
         }
     }
 
-    public IEnumerator Login_with_fb(string aceesstokenfb)
+    public IEnumerator Login_with_fb(string accesstokenfb)
     {
         Debug.Log("Login_with_fb");
         string url = "http://api2.gamestats.example/api/v1/register/";
 
 
         var form = new WWWForm();
-        form.AddField("facebook_token", aceesstokenfb);
+        form.AddField("facebook_token", accesstokenfb);
         WWW idurlAll = new WWW(url, form.data);
         if (!idurlAll.isDone) yield return idurlAll;
 
@@ -223,12 +223,12 @@ public class script_for_leaderboard : MonoBehaviour {
         Debug.Log("InsertData");
         Dictionary<string, string> headers = new Dictionary<string, string>();
         string data_scores = "[";
-        string shifrtext2 = Shifr.Encrypt("score", "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256);
+        string key = Shifr.Encrypt("score", "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256);
 
         
-        if (PlayerPrefs.HasKey(shifrtext2))
+        if (PlayerPrefs.HasKey(key))
         {
-            savescore = Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(shifrtext2), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256));
+            savescore = Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(key), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "16CHARSLONG12345", 256));
             data_scores += "{\"level\":"+0+",\"score\":"+ savescore + "}";
         }
 
