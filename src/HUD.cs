@@ -18,12 +18,12 @@ public class HUD : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// ScoreManager.x must index HeartSpr; both flags show the same sprite.
+		// ScoreManager.rank must index HeartSpr; both flags show the same sprite.
 		if (player) {
-			HeartUI.sprite = HeartSpr [ScoreManager.x];
+			HeartUI.sprite = HeartSpr [ScoreManager.rank];
 		}
 		if (RightBar) {
-			HeartUI.sprite = HeartSpr [ScoreManager.x];
+			HeartUI.sprite = HeartSpr [ScoreManager.rank];
 		}
 	}
 }

@@ -21,9 +21,9 @@ public class HUD2 : MonoBehaviour {
 		HeartUI.sprite = HeartSpr [heart.curHealth];
 }
 
-		// Runs after the health update, so a left bar shows MoveMonster.x.
+		// Runs after the health update, so a left bar shows MoveMonster.level.
 		if (LeftBar) {
-			HeartUI.sprite = HeartSpr [MoveMonster.x];
+			HeartUI.sprite = HeartSpr [MoveMonster.level];
 
 		}
 	}

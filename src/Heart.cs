@@ -168,7 +168,7 @@ public class Heart : MonoBehaviour {
 			Destroy (other.gameObject);
 			live.GetComponent<Live> ().immortality = 0;
 			curHealth--;
-			MoveMonster.x = 0;
+			MoveMonster.level = 0;
 			MoveMonster.count = 0;
 		}
 		if (immortality2 > 0) {

@@ -8,7 +8,7 @@ public class MoveMonster : MonoBehaviour {
 	public Vector2 velocity = new Vector2(2,0);
 	public int scoreValue=1;
 	public static int count = 0;
-	public static int x = 0;
+	public static int level = 0;
 	public static int player = 0;
 	public int maxPlayer = 10;
 	public GameObject canvas;
@@ -44,47 +44,47 @@ public class MoveMonster : MonoBehaviour {
   		Health.GetComponent<Heart>().curHealth ++;
   }
   			  if(count==10){
-  				x =1;
+  				level =1;
 				Instantiate (piu);
 				}
 				  
 				  			  if(count==20){
-  				x =2;
+  				level =2;
 				Instantiate (piu);
 				}
 				  
 				  			  if(count==30){
-  				x =3;
+  				level =3;
 				Instantiate (piu);
 				}
 				  
 				  			  if(count ==40){
-  				x =4;
+  				level =4;
 				Instantiate (piu);
 				}
 				  
 								  			  if(count ==50){
-  				x =5;
+  				level =5;
 				Instantiate (piu);
 				}
 								  			  if(count ==60){
-  				x =6;
+  				level =6;
 				Instantiate (piu);
 				}
 								  			  if(count ==70){
-  				x =7;
+  				level =7;
 				Instantiate (piu);
 				}
 								  			  if(count ==80){
-  				x =8;
+  				level =8;
 				Instantiate (piu);
 				}
 								  			  if(count==90){
-  				x =9;
+  				level =9;
 				Instantiate (piu);
 				}
 								  			  if(count ==100){
-  				x =10;
+  				level =10;
 				Instantiate (piu);
 				}
 
@@ -103,37 +103,37 @@ public class MoveMonster : MonoBehaviour {
 		
 		Destroy(gameObject);
 		count ++;
-		if(x==0){
+		if(level==0){
 			ScoreManager.score += 1;
 		}
-		if(x==1){
+		if(level==1){
 			ScoreManager.score += 2;
 		}
-		if(x==2){
+		if(level==2){
 			ScoreManager.score += 4;
 		}
-				if(x==3){
+				if(level==3){
 			ScoreManager.score += 8;
 		}
-				if(x==4){
+				if(level==4){
 			ScoreManager.score += 16;
 		}
-				if(x==5){
+				if(level==5){
 			ScoreManager.score += 32;
 		}
-				if(x==6){
+				if(level==6){
 			ScoreManager.score += 64;
 		}
-				if(x==7){
+				if(level==7){
 			ScoreManager.score += 128;
 		}
-				if(x==8){
+				if(level==8){
 			ScoreManager.score += 256;
 		}
-				if(x==9){
+				if(level==9){
 			ScoreManager.score += 512;
 		}
-				if(x==10){
+				if(level==10){
 			ScoreManager.score += 1024;
 		}
 	

@@ -85,7 +85,7 @@ public class Restart : MonoBehaviour {
 		iTween.CameraFadeTo (iTween.Hash ("amount", 1f, "time", 2f, "delay", 10f));
 		SceneManager.LoadScene ("Game");
 		MoveMonster.speed = 2f;
-		MoveMonster.x =0;
+		MoveMonster.level =0;
 		MoveMonster.count = 0;
 		}
 	}

@@ -11,7 +11,7 @@ public class ScoreManager : MonoBehaviour {
 	public   bool second;
 	public   bool three;
 	public static int player=0;
-	public static int x=0;
+	public static int rank=0;
 	public static bool isbest;
 	public static bool insertscore;
 	void Awake ()
@@ -21,49 +21,49 @@ public class ScoreManager : MonoBehaviour {
 		score = 0;
 	}
 	void Start(){
-		x = PlayerPrefs.GetInt ("player", x);
+		rank = PlayerPrefs.GetInt ("player", rank);
 	}
 	void Update ()
 	{
 		
-				if (player <= x) {
-			player = x;
+				if (player <= rank) {
+			player = rank;
 	}
-		if(PlayerPrefs.GetInt("player",0)<x){
-		PlayerPrefs.SetInt("player",x); }
+		if(PlayerPrefs.GetInt("player",0)<rank){
+		PlayerPrefs.SetInt("player",rank); }
 
 		if (player==1) {
-			x = 1;
+			rank = 1;
 		
 		}
 		if (player==2) {
-			x = 2;
+			rank = 2;
 			
 		}
 		if (player==3) {
-			x = 3;
+			rank = 3;
 			
 		}
 		if (player==4) {
-			x = 4;
+			rank = 4;
 			
 		}if (player==5) {
-			x = 5;
+			rank = 5;
 			
 		}if (player==6) {
-			x = 6;
+			rank = 6;
 			
 		}if (player==7) {
-			x = 7;
+			rank = 7;
 			
 		}if (player==8) {
-			x = 8;
+			rank = 8;
 			
 		}if (player==9) {
-			x = 9;
+			rank = 9;
 			
 		}if (player==10) {
-			x = 10;
+			rank = 10;
 			
 		}
 		if (score >= 50) {

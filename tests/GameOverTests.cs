@@ -73,12 +73,12 @@ public class GameOverTests : Play
     {
         InGame();
         GameObject earth = GameObject.Find("Earth");
-        (MoveMonster.speed, MoveMonster.x, MoveMonster.count, forVideo.countenter) = (4, 3, 33, 1);
+        (MoveMonster.speed, MoveMonster.level, MoveMonster.count, forVideo.countenter) = (4, 3, 33, 1);
         Do("press Window resart", "wait 0.1");
         Assert.Contains("iTween: camera fade to 1", Log);
         Assert.True(earth == null);
         Assert.NotNull(GameObject.Find("Earth"));
-        Assert.Equal((2f, 0, 0, 0), (MoveMonster.speed, MoveMonster.x, MoveMonster.count, forVideo.countenter));
+        Assert.Equal((2f, 0, 0, 0), (MoveMonster.speed, MoveMonster.level, MoveMonster.count, forVideo.countenter));
     }
 
     [Fact]

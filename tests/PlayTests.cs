@@ -50,7 +50,7 @@ public class PlayTests : Play
         for (int i = 0; i < 10; i++) Do("wait 1.47", "tap 0");
         Do("wait 0.7");
         Assert.Equal(10, ScoreManager.score);
-        Assert.Equal(1, MoveMonster.x);
+        Assert.Equal(1, MoveMonster.level);
         Assert.NotNull(GameObject.Find("LevelUp(Clone)"));
         Assert.Equal("level1", Find<Image>("Level").sprite.name);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
@@ -105,7 +105,7 @@ public class PlayTests : Play
         InGame();
         ScoreManager.score = 120;
         Do("wait 0.1");
-        Assert.Equal(2, ScoreManager.x);
+        Assert.Equal(2, ScoreManager.rank);
         Assert.Equal(2, PlayerPrefs.GetInt("player"));
         Assert.Equal("rank2", Find<Image>("Rank").sprite.name);
         Assert.Equal("  120", Find<Text>("Score").text);
