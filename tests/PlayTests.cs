@@ -14,6 +14,8 @@ public class PlayTests : Play
         Assert.Contains(enemy.transform.position.x, new[] { 0f, 3f });
         Assert.InRange(enemy.transform.position.y, -8.73f, -8.2f);
         Assert.Equal(-8, enemy.transform.position.z);
+        // The rest fly past the Earth, so no game over stops the spawning.
+        Lanes("Enemy", "SideLane");
         Do("wait 18.3");
         Assert.Equal(2f, MoveMonster.speed);
         Do("wait 0.2");
